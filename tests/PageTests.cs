@@ -132,6 +132,7 @@ public class PageTests(Site site) : IClassFixture<Site>
         Assert.Contains("Select Correct Country,State or City", await Post(html, new(form) { ["drpcity"] = "0" }, Png));
         Assert.Contains("Accept terms and condition", await Post(html, new(form.Where(f => f.Key != "CheckBox1")), Png));
         Assert.Contains("Select a valid image file", await Post(html, form, [1, 2, 3, 4, 5, 6, 7, 8]));
+        Assert.Contains("Enter a valid date of birth", await Post(html, new(form) { ["txtdate"] = "31/12/2001" }, Png));
         Assert.Null(Stored());
         await Post(html, form, Png);
         Assert.Contains("Username Already Exist", await Post(html, form, Png));

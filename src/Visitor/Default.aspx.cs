@@ -144,9 +144,12 @@ public partial class Visitor_Default : System.Web.UI.Page
             AP.seq_ans = txtans.Text;
             AP.first_name = txtfname.Text;
             AP.last_name = txtlname.Text;
-            // Convert.ToDateTime parses with the current culture and throws FormatException if the
-            // text is not a date.
-            AP.dob = Convert.ToDateTime(txtdate.Text);
+            // The date is parsed with the current culture; a text that is not a date is refused.
+            if (!DateTime.TryParse(txtdate.Text, out AP.dob))
+            {
+                Response.Write("<script javascript>alert('Enter a valid date of birth');</script>");
+                return;
+            }
             AP.gender = radiogender.SelectedItem.Text;
             AP.address = txtaddr.Text;
             AP.country_name = drpcountry.SelectedItem.Text;
