@@ -168,17 +168,17 @@ public partial class Visitor_Default : System.Web.UI.Page
                 Response.Write("<script javascript>alert('Select a valid image file');</script>");
                 return;
             }
+            if(AP.CheckUserName(AP).Rows .Count>0)
+            {
+                Response.Write("<script javascript>alert('Username Already Exist');</script>");
+                return;
+            }
             // The Guid prefix keeps two uploads with the same original name from overwriting each
             // other, for example "<guid>photo.png".
             string filename = Guid.NewGuid() + System.IO.Path.GetFileNameWithoutExtension(FileUpload1.PostedFile.FileName) + extension;
             FileUpload1.SaveAs(Server.MapPath("../images/user/" + filename));
 
             AP.profile_image = "../images/user/" + filename;
-            if(AP.CheckUserName(AP).Rows .Count>0)
-            {
-                Response.Write("<script javascript>alert('Username Already Exist');</script>");
-                return;
-            }
             AP.RegisterUser(AP);
             // alert returns undefined once it is dismissed, so the redirect runs after the user
             // closes the message.
